@@ -1,0 +1,16 @@
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using static FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
+using static FlightDeck_BF6_Flight_Configurator.CORE.PresetUiStateCoordinator;
+
+namespace FlightDeck_BF6_Flight_Configurator.CORE;
+
+/// <summary>
+/// Shared tuning state that both modes need to read.
+/// </summary>
+public sealed record ProfileTuningSnapshot(
+    bool InvertPitch,
+    StickLayoutType StickLayout,
+    decimal HeliSensitivity,
+    decimal JetSensitivity,
+    decimal CenterDeadzone);
