@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Text.Json;
 using System.Windows.Forms;
 using FlightDeck_BF6_Flight_Configurator.CORE;
-using FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
+using static FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
 using FlightDeck_BF6_Flight_Configurator.GUI;
 using FlightDeck_BF6_Flight_Configurator.Helpers;
 using static FlightDeck_BF6_Flight_Configurator.CORE.EngineBindings;

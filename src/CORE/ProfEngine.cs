@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Text;
 using FlightDeck_BF6_Flight_Configurator.GUI;
-using FlightDeck_BF6_Flight_Configurator.UTIL;
 
 namespace FlightDeck_BF6_Flight_Configurator.CORE;
 

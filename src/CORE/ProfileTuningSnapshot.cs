@@ -1,7 +1,6 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using static FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
-using static FlightDeck_BF6_Flight_Configurator.CORE.PresetUiStateCoordinator;
 
 namespace FlightDeck_BF6_Flight_Configurator.CORE;
 

@@ -1,5 +1,5 @@
 using FlightDeck_BF6_Flight_Configurator.CORE;
-using FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
+using static FlightDeck_BF6_Flight_Configurator.CORE.FlightPresets;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 

@@ -65,7 +65,7 @@ public class FDTextBox : Control
         // nothing.
         if (Base.IsHandleCreated)
         {
-            SendMessage(Base.Handle, WM_VSCFDLL, (nint)SB_BOTTOM, nint.Zero);
+            SendMessage(Base.Handle, WM_VSCFDLL, (nint)SB_BOTTOM, IntPtr.Zero);
         }
     }
 
