@@ -9,8 +9,8 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI;
 /// </summary>
 public class FDButton : Control
 {
-    private bool _isHovered;
-    private bool _isPressed;
+    protected bool _isHovered;
+    protected bool _isPressed;
     protected override Size DefaultSize => new(125, 35);
     private readonly int _borderRadius = 5;
 

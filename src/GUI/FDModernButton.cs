@@ -5,14 +5,11 @@ using System.Drawing.Text;
 namespace FlightDeck_BF6_Flight_Configurator.GUI;
 
 /// <summary>
-/// Themed action button with an optional accent bar, icon box and primary fill.
+/// FDButton with an accent colour, an optional accent bar, icon box and primary fill.
 /// </summary>
 [DefaultEvent("Click")]
-public class FDModernButton : Control
+public class FDModernButton : FDButton
 {
-    private bool _isHovered;
-    private bool _isPressed;
-
     private Color _accentColor = FDPalette.AccentCyan;
     [Category("Appearance FlightDeck"), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
     public Color AccentColor { get => _accentColor; set { _accentColor = value; Invalidate(); } }
@@ -41,20 +38,6 @@ public class FDModernButton : Control
     [Category("Appearance FlightDeck"), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
     public bool ShowIconBox { get => _showIconBox; set { _showIconBox = value; Invalidate(); } }
 
-    public FDModernButton()
-    {
-        SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.SupportsTransparentBackColor, true);
-        BackColor = Color.Transparent;
-        Size = new Size(125, 32);
-        Cursor = Cursors.Hand;
-        Font = new Font("Segoe UI", 9.5f, FontStyle.Bold);
-    }
-
-    protected override void OnMouseEnter(EventArgs e) { _isHovered = true; Invalidate(); base.OnMouseEnter(e); }
-    protected override void OnMouseLeave(EventArgs e) { _isHovered = false; Invalidate(); base.OnMouseLeave(e); }
-    protected override void OnMouseDown(MouseEventArgs e) { _isPressed = true; Invalidate(); base.OnMouseDown(e); }
-    protected override void OnMouseUp(MouseEventArgs e) { _isPressed = false; Invalidate(); base.OnMouseUp(e); }
-    protected override void OnEnabledChanged(EventArgs e) { Invalidate(); base.OnEnabledChanged(e); }
 
     protected override void OnPaint(PaintEventArgs e)
     {
