@@ -97,9 +97,9 @@ public class FDLaunchButton : Control
 
         // With a SubText the caption takes the upper part and the smaller line sits below it.
         using var subFont = new Font(Font.FontFamily, Math.Max(6f, Font.Size * 0.62f), FontStyle.Bold);
-        int captionHeight = TextRenderer.MeasureText(e.Graphics, Text, Font).Height;
+        var captionSize = TextRenderer.MeasureText(e.Graphics, Text, Font);
         int subHeight = string.IsNullOrEmpty(_subText) ? 0 : TextRenderer.MeasureText(e.Graphics, _subText, subFont).Height;
-        var captionRect = new Rectangle(0, (Height - captionHeight - subHeight) / 2, Width, captionHeight);
+        var captionRect = new Rectangle(0, (Height - captionSize.Height - subHeight) / 2, Width, captionSize.Height);
         TextRenderer.DrawText(e.Graphics, Text, Font, captionRect, Color.White, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         if (subHeight > 0)
             TextRenderer.DrawText(e.Graphics, _subText, subFont, new Rectangle(0, captionRect.Bottom, Width, subHeight), Color.FromArgb(215, 255, 255, 255), TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
@@ -107,8 +107,7 @@ public class FDLaunchButton : Control
         if (_icon != null)
         {
             // The icon sits left of the caption, as tall as the caption line.
-            int captionWidth = TextRenderer.MeasureText(e.Graphics, Text, Font).Width;
-            e.Graphics.DrawImage(_icon, new Rectangle((Width - captionWidth) / 2 - captionHeight - 6, captionRect.Y, captionHeight, captionHeight));
+            e.Graphics.DrawImage(_icon, new Rectangle((Width - captionSize.Width) / 2 - captionSize.Height - 6, captionRect.Y, captionSize.Height, captionSize.Height));
         }
     }
 }

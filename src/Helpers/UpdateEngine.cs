@@ -15,7 +15,7 @@ public static class UpdateEngine
     /// <summary>
     /// FLIGHTDECK_UPDATE_URL, when set, replaces the default feed address.
     /// </summary>
-    public static string FeedUrl
+    private static string FeedUrl
     {
         get
         {
