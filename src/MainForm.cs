@@ -1086,7 +1086,7 @@ namespace FlightDeck_BF6_Flight_Configurator
 
         private void BrowseAndRestoreBackup(string profilePath)
         {
-            string? dir = Path.GetDirectoryName(profilePath);
+            string? dir = string.IsNullOrEmpty(profilePath) ? null : Path.GetDirectoryName(profilePath);
             using var dialog = new OpenFileDialog
             {
                 Title = "Select Backup File to Restore",
@@ -1179,7 +1179,8 @@ namespace FlightDeck_BF6_Flight_Configurator
 
         private void OpenProfileFolder()
         {
-            string? dir = Path.GetDirectoryName(_cmbProfilePath.Text.Trim());
+            string path = _cmbProfilePath.Text.Trim();
+            string? dir = string.IsNullOrEmpty(path) ? null : Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(dir) && Directory.Exists(dir))
             {
                 // The directory is quoted so paths with spaces reach explorer as one argument.

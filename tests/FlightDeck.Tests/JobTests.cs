@@ -113,6 +113,16 @@ public class JobTests : TestHome
     }
 
     [Fact]
+    public void View_files_with_no_profile_detected_logs_that_the_folder_is_missing()
+    {
+        Directory.Delete(Path.Combine(Home, "Documents"), true);
+        var form = NewForm();
+
+        Click(Find<FDModernButton>(form, "_btnOpenFolder"));
+        Assert.Contains("[ERROR] Settings folder does not exist yet.", Log(form));
+    }
+
+    [Fact]
     public void Visual_controller_remaps_the_selected_preset()
     {
         var form = NewForm();
