@@ -162,9 +162,11 @@ public static class ProfEngine
 
         // Backup names resolve to the second, so two applies within one second overwrite the same
         // backup. The ".bak_" marker is what GetBackupFiles matches and IsValidProfileFile
-        // excludes.
+        // excludes. The copy keeps the profile's write time, which a restored backup leaves old, so
+        // it is set to now for GetBackupFiles' newest-first order.
         var backup = $"{profilePath}.bak_{DateTime.Now:yyyyMMdd_HHmmss}";
         File.Copy(profilePath, backup, true);
+        File.SetLastWriteTimeUtc(backup, DateTime.UtcNow);
 
         var hasCustomHeliThisScheme = scheme.HasCustomHeliBinds ||
             (scheme.RawVariables.TryGetValue("GstInput.Scheme5Buttons", out var sBtn5) && sBtn5.Trim() == "4");

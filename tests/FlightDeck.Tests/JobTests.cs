@@ -110,6 +110,11 @@ public class JobTests : TestHome
         Assert.Equal(File.ReadAllText(older), File.ReadAllText(ProfilePath));
         Assert.Equal(0.5m, Find<NumericUpDown>(form, "_numHeliSens").Value);
         Assert.Contains("[RESTORED] Restored backup 'PROFSAVEbf6mp_profile.bak_20240101_100000'.", Log(form));
+
+        // The backup Apply makes of the restored file is the latest, though its content is old.
+        Click(Find<FDLaunchButton>(form, "_btnApply"));
+        Click(Find<FDModernButton>(form, "_btnRestoreLatest"));
+        Assert.Equal(File.ReadAllText(older), File.ReadAllText(ProfilePath));
     }
 
     [Fact]
