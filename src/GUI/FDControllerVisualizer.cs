@@ -22,6 +22,11 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
 
         private readonly ContextMenuStrip _cmsRemap;
 
+        // The remap menu is rebuilt on every click, so its item fonts are made once and shared.
+        private static readonly Font MenuBoldFont = new("Segoe UI", 9F, FontStyle.Bold);
+        private static readonly Font MenuItalicFont = new("Segoe UI", 8.25F, FontStyle.Italic);
+        private static readonly Font MenuRegularFont = new("Segoe UI", 9F);
+
         public event EventHandler<ControllerRemapEventArgs>? RemapRequested;
         public event EventHandler<StickLayoutType>? StickLayoutSelected;
 
@@ -336,8 +341,9 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
 
         private void ShowRemapMenuForSlot(string slotKey, Point menuLocation)
         {
-            // The strip is reused for every slot, so the previous items are removed before the new
-            // ones are built.
+            // The strip is reused for every slot, so the previous items are disposed and removed
+            // before the new ones are built.
+            foreach (var old in _cmsRemap.Items.Cast<ToolStripItem>().ToList()) old.Dispose();
             _cmsRemap.Items.Clear();
             var vehicleKey = _vehicle == VehicleMode.Helicopter ? "helicopter" : "jet";
             var vehName = _vehicle == VehicleMode.Helicopter ? "Helicopter" : "Jet";
@@ -349,7 +355,7 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             if (slotKey == "LS_AXES" || slotKey == "RS_AXES")
             {
                 // --- ANALOG STICK LAYOUTS ONLY ---
-                var axisHeader = new ToolStripMenuItem($"Analog Stick Layout ({vehName} & Air)") { Enabled = false, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = FDPalette.AccentCyan };
+                var axisHeader = new ToolStripMenuItem($"Analog Stick Layout ({vehName} & Air)") { Enabled = false, Font = MenuBoldFont, ForeColor = FDPalette.AccentCyan };
                 _cmsRemap.Items.Add(axisHeader);
                 _cmsRemap.Items.Add(new ToolStripSeparator());
 
@@ -378,9 +384,9 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             slotActions.TryGetValue(slotKey, out var currentActions);
             currentActions ??= new List<string>();
 
-            var header = new ToolStripMenuItem($"Remap {friendlyName}  —  {vehName}") { Enabled = false, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = FDPalette.AccentCyan };
+            var header = new ToolStripMenuItem($"Remap {friendlyName}  —  {vehName}") { Enabled = false, Font = MenuBoldFont, ForeColor = FDPalette.AccentCyan };
             _cmsRemap.Items.Add(header);
-            var currItem = new ToolStripMenuItem($"Current: {currentBind}") { Enabled = false, Font = new Font("Segoe UI", 8.25F, FontStyle.Italic), ForeColor = FDPalette.TextSecondary };
+            var currItem = new ToolStripMenuItem($"Current: {currentBind}") { Enabled = false, Font = MenuItalicFont, ForeColor = FDPalette.TextSecondary };
             _cmsRemap.Items.Add(currItem);
             _cmsRemap.Items.Add(new ToolStripSeparator());
 
@@ -397,7 +403,7 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
                 string suffix = !string.IsNullOrEmpty(ownerSlot) && !ownerSlot.Equals(slotKey, StringComparison.OrdinalIgnoreCase) ? $"   [{GetShortBadge(ownerSlot)}]" : string.Empty;
                 bool isChecked = currentActions.Contains(act.Key);
 
-                var menuItem = new ToolStripMenuItem(dispName + suffix) { Checked = isChecked, ForeColor = isChecked ? FDPalette.AccentCyan : FDPalette.TextPrimary, Font = new Font("Segoe UI", 9F, isChecked ? FontStyle.Bold : FontStyle.Regular) };
+                var menuItem = new ToolStripMenuItem(dispName + suffix) { Checked = isChecked, ForeColor = isChecked ? FDPalette.AccentCyan : FDPalette.TextPrimary, Font = isChecked ? MenuBoldFont : MenuRegularFont };
                 // act is fresh per iteration, so each item requests its own action. The fourth
                 // argument is true only from the stack submenu.
                 menuItem.Click += (_, _) => RemapRequested?.Invoke(this, new ControllerRemapEventArgs(vehicleKey, slotKey, act.Key, false, null, false, false));
