@@ -16,7 +16,7 @@ public class FDGroupBox : ContainerControl
 
     [Category("Appearance FlightDeck"), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
     public string SubTitle { get => _subTitle; set { _subTitle = value; Invalidate(); } }
-    private string _subTitle = "Configure Battlefield 6 PFDFSAVE_profile axis & button mappings";
+    private string _subTitle = "Configure Battlefield 6 PROFSAVE_profile axis & button mappings";
 
     protected override Size DefaultSize => new(280, 140);
 

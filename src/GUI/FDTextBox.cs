@@ -22,7 +22,7 @@ public class FDTextBox : Control
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "SendMessage")]
     private static extern nint SendMessage(nint hWnd, int wMsg, nint wParam, nint lParam);
-    private const int WM_VSCFDLL = 0x115;
+    private const int WM_VSCROLL = 0x115;
     private const int SB_BOTTOM = 7;
 
     protected override Size DefaultSize => new(200, 32);
@@ -65,7 +65,7 @@ public class FDTextBox : Control
         // nothing.
         if (Base.IsHandleCreated)
         {
-            SendMessage(Base.Handle, WM_VSCFDLL, (nint)SB_BOTTOM, IntPtr.Zero);
+            SendMessage(Base.Handle, WM_VSCROLL, SB_BOTTOM, IntPtr.Zero);
         }
     }
 
