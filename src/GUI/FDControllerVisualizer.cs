@@ -65,7 +65,7 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
         /// The array order is the menu order. Key is the value sent in remap requests, and the
         /// names are used for the menu text of each vehicle.
         /// </summary>
-        private static readonly (string Key, string HeliName, string JetName, bool JetOnly, bool HeliOnly)[] AvailableActions =
+        private static readonly (string Key, string HeliName, string JetName, bool HeliOnly, bool JetOnly)[] AvailableActions =
         {
             ("Ascend", "Ascend (Up)", "Throttle Up", false, false),
             ("Descend", "Descend", "Airbrake", false, false),
@@ -131,8 +131,8 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
         {
             foreach (var (actionKey, slots) in EngineBindings.ActionSlots)
             {
-                // These two skips match the menu filter below, where HeliOnly entries are hidden
-                // for the helicopter and JetOnly entries for the jet. Afterburner is therefore
+                // These two skips match the menu filter below, where JetOnly entries are hidden
+                // for the helicopter and HeliOnly entries for the jet. Afterburner is therefore
                 // never parsed or offered for the helicopter, and SwitchSeat never for the jet.
                 if (domain == "jet" && actionKey == "SwitchSeat") continue;
                 if (domain == "helicopter" && actionKey == "Afterburner") continue;
@@ -372,7 +372,7 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
                     // Each foreach iteration gets its own sType, so every item raises its own
                     // layout, not the last one in the array.
                     item.Click += (_, _) => StickLayoutSelected?.Invoke(this, sType);
-                    this._cmsRemap.Items.Add(item);
+                    _cmsRemap.Items.Add(item);
                 }
                 _cmsRemap.Show(this, menuLocation);
                 return;
@@ -392,8 +392,8 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
 
             foreach (var act in AvailableActions)
             {
-                if (vehicleKey == "helicopter" && act.HeliOnly) continue;
-                if (vehicleKey == "jet" && act.JetOnly) continue;
+                if (vehicleKey == "helicopter" && act.JetOnly) continue;
+                if (vehicleKey == "jet" && act.HeliOnly) continue;
 
                 string dispName = vehicleKey == "helicopter" ? act.HeliName : act.JetName;
                 // This is the first slot in dictionary order that holds the action. If the action
@@ -414,8 +414,8 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             var stackMenu = new ToolStripMenuItem("Stack / Combine Action on This Button") { ForeColor = FDPalette.TextPrimary };
             foreach (var act in AvailableActions)
             {
-                if (vehicleKey == "helicopter" && act.HeliOnly) continue;
-                if (vehicleKey == "jet" && act.JetOnly) continue;
+                if (vehicleKey == "helicopter" && act.JetOnly) continue;
+                if (vehicleKey == "jet" && act.HeliOnly) continue;
                 string dispName = vehicleKey == "helicopter" ? act.HeliName : act.JetName;
                 bool isChecked = currentActions.Contains(act.Key);
                 var altItem = new ToolStripMenuItem($"Toggle + {dispName}") { Checked = isChecked, ForeColor = FDPalette.TextPrimary };
@@ -438,8 +438,8 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             }
             _cmsRemap.Items.Add(swapMenu);
 
-            var vehName2 = _vehicle == VehicleMode.Helicopter ? "Jet" : "Helicopter";
-            var copyBtn = new ToolStripMenuItem($"Copy All {vehName} Button Binds to {vehName2}") { ForeColor = FDPalette.HudGreen };
+            var otherVehName = _vehicle == VehicleMode.Helicopter ? "Jet" : "Helicopter";
+            var copyBtn = new ToolStripMenuItem($"Copy All {vehName} Button Binds to {otherVehName}") { ForeColor = FDPalette.HudGreen };
             // The sixth argument is true only for this copy request. The slot is passed but the
             // request covers every button bind of the active vehicle.
             copyBtn.Click += (_, _) => RemapRequested?.Invoke(this, new ControllerRemapEventArgs(vehicleKey, slotKey, "", false, null, true, false));
@@ -554,10 +554,10 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             // Split rows share one box width with a 5 px gap. For a width of 319: halfBox = 314 /
             // 2 = 157, thirdBox = (int)(314 * 0.54) = 169 and fourthBox = 319 - 5 - 169 = 145. The
             // stick box is kept wider than its click box.
-            int innerBoxHalfWidth = 5;
-            int halfBox = (boxWidth - innerBoxHalfWidth) / 2;
-            int thirdBox = (int)((boxWidth - innerBoxHalfWidth) * 0.54F);
-            int fourthBox = boxWidth - innerBoxHalfWidth - thirdBox;
+            int boxGap = 5;
+            int halfBox = (boxWidth - boxGap) / 2;
+            int thirdBox = (int)((boxWidth - boxGap) * 0.54F);
+            int fourthBox = boxWidth - boxGap - thirdBox;
 
             // LEFT COLUMN INTERACTIVE ZONES
             DrawInteractiveRow(g, "LT", leftX, topY, boxWidth, isPs ? "L2" : "LT", GetBind(activeBinds, "LT"), new Point(cx - 52, cy - 42), new Rectangle(cx - 66, cy - 54, 32, 16), isLeft: true, drawLeaderLine: true);
@@ -567,26 +567,26 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
             // stick cap can therefore only hit LS_AXES, while LS_CLICK is reached through its own
             // box.
             DrawInteractiveRow(g, "LS_AXES", leftX, topY + (rowGap * 2), thirdBox, "LS", lsStickString, analogLeftPoint, new Rectangle(analogLeftPoint.X - 13, analogLeftPoint.Y - 13, 26, 26), isLeft: true, drawLeaderLine: false);
-            DrawInteractiveRow(g, "LS_CLICK", leftX + thirdBox + innerBoxHalfWidth, topY + (rowGap * 2), fourthBox, isPs ? "L3" : "LSC", GetBind(activeBinds, "LS_CLICK"), analogLeftPoint, Rectangle.Empty, isLeft: true, drawLeaderLine: true);
+            DrawInteractiveRow(g, "LS_CLICK", leftX + thirdBox + boxGap, topY + (rowGap * 2), fourthBox, isPs ? "L3" : "LSC", GetBind(activeBinds, "LS_CLICK"), analogLeftPoint, Rectangle.Empty, isLeft: true, drawLeaderLine: true);
             
             DrawInteractiveRow(g, "DPAD_UP", leftX, topY + (rowGap * 3), halfBox, "D-UP", GetBind(activeBinds, "DPAD_UP"), new Point(dpadTargetPoint.X, dpadTargetPoint.Y - 8), new Rectangle(dpadTargetPoint.X - 6, dpadTargetPoint.Y - 13, 12, 9), isLeft: true, drawLeaderLine: false);
-            DrawInteractiveRow(g, "DPAD_DOWN", leftX + halfBox + innerBoxHalfWidth, topY + (rowGap * 3), boxWidth - halfBox - innerBoxHalfWidth, "D-DN", GetBind(activeBinds, "DPAD_DOWN"), new Point(dpadTargetPoint.X, dpadTargetPoint.Y + 8), new Rectangle(dpadTargetPoint.X - 6, dpadTargetPoint.Y + 4, 12, 9), isLeft: true, drawLeaderLine: true);
+            DrawInteractiveRow(g, "DPAD_DOWN", leftX + halfBox + boxGap, topY + (rowGap * 3), boxWidth - halfBox - boxGap, "D-DN", GetBind(activeBinds, "DPAD_DOWN"), new Point(dpadTargetPoint.X, dpadTargetPoint.Y + 8), new Rectangle(dpadTargetPoint.X - 6, dpadTargetPoint.Y + 4, 12, 9), isLeft: true, drawLeaderLine: true);
             
             DrawInteractiveRow(g, "DPAD_LEFT", leftX, topY + (rowGap * 4), halfBox, "D-LF", GetBind(activeBinds, "DPAD_LEFT"), new Point(dpadTargetPoint.X - 8, dpadTargetPoint.Y), new Rectangle(dpadTargetPoint.X - 13, dpadTargetPoint.Y - 6, 9, 12), isLeft: true, drawLeaderLine: false);
-            DrawInteractiveRow(g, "DPAD_RIGHT", leftX + halfBox + innerBoxHalfWidth, topY + (rowGap * 4), boxWidth - halfBox - innerBoxHalfWidth, "D-RT", GetBind(activeBinds, "DPAD_RIGHT"), new Point(dpadTargetPoint.X + 8, dpadTargetPoint.Y), new Rectangle(dpadTargetPoint.X + 4, dpadTargetPoint.Y - 6, 9, 12), isLeft: true, drawLeaderLine: true);
+            DrawInteractiveRow(g, "DPAD_RIGHT", leftX + halfBox + boxGap, topY + (rowGap * 4), boxWidth - halfBox - boxGap, "D-RT", GetBind(activeBinds, "DPAD_RIGHT"), new Point(dpadTargetPoint.X + 8, dpadTargetPoint.Y), new Rectangle(dpadTargetPoint.X + 4, dpadTargetPoint.Y - 6, 9, 12), isLeft: true, drawLeaderLine: true);
 
             // RIGHT COLUMN INTERACTIVE ZONES
             DrawInteractiveRow(g, "RT", rightX, topY, boxWidth, isPs ? "R2" : "RT", GetBind(activeBinds, "RT"), new Point(cx + 52, cy - 42), new Rectangle(cx + 34, cy - 54, 32, 16), isLeft: false, drawLeaderLine: true);
             DrawInteractiveRow(g, "RB", rightX, topY + rowGap, boxWidth, isPs ? "R1" : "RB", GetBind(activeBinds, "RB"), new Point(cx + 56, cy - 30), new Rectangle(cx + 40, cy - 38, 32, 14), isLeft: false, drawLeaderLine: true);
             
             DrawInteractiveRow(g, "RS_AXES", rightX, topY + (rowGap * 2), thirdBox, "RS", rsStickString, analogRightPoint, new Rectangle(analogRightPoint.X - 13, analogRightPoint.Y - 13, 26, 26), isLeft: false, drawLeaderLine: true);
-            DrawInteractiveRow(g, "RS_CLICK", rightX + thirdBox + innerBoxHalfWidth, topY + (rowGap * 2), fourthBox, isPs ? "R3" : "RSC", GetBind(activeBinds, "RS_CLICK"), analogRightPoint, Rectangle.Empty, isLeft: false, drawLeaderLine: false);
+            DrawInteractiveRow(g, "RS_CLICK", rightX + thirdBox + boxGap, topY + (rowGap * 2), fourthBox, isPs ? "R3" : "RSC", GetBind(activeBinds, "RS_CLICK"), analogRightPoint, Rectangle.Empty, isLeft: false, drawLeaderLine: false);
             
             DrawInteractiveRow(g, "BTN_NORTH", rightX, topY + (rowGap * 3), halfBox, isPs ? "△" : "Y", GetBind(activeBinds, "BTN_NORTH"), new Point(faceTargetPoint.X, faceTargetPoint.Y - 9), new Rectangle(faceTargetPoint.X - 5, faceTargetPoint.Y - 14, 10, 10), isLeft: false, drawLeaderLine: true);
-            DrawInteractiveRow(g, "BTN_WEST", rightX + halfBox + innerBoxHalfWidth, topY + (rowGap * 3), boxWidth - halfBox - innerBoxHalfWidth, isPs ? "□" : "X", GetBind(activeBinds, "BTN_WEST"), new Point(faceTargetPoint.X - 9, faceTargetPoint.Y), new Rectangle(faceTargetPoint.X - 14, faceTargetPoint.Y - 5, 10, 10), isLeft: false, drawLeaderLine: false);
+            DrawInteractiveRow(g, "BTN_WEST", rightX + halfBox + boxGap, topY + (rowGap * 3), boxWidth - halfBox - boxGap, isPs ? "□" : "X", GetBind(activeBinds, "BTN_WEST"), new Point(faceTargetPoint.X - 9, faceTargetPoint.Y), new Rectangle(faceTargetPoint.X - 14, faceTargetPoint.Y - 5, 10, 10), isLeft: false, drawLeaderLine: false);
             
             DrawInteractiveRow(g, "BTN_SOUTH", rightX, topY + (rowGap * 4), halfBox, isPs ? "✕" : "A", GetBind(activeBinds, "BTN_SOUTH"), new Point(faceTargetPoint.X, faceTargetPoint.Y + 9), new Rectangle(faceTargetPoint.X - 5, faceTargetPoint.Y + 4, 10, 10), isLeft: false, drawLeaderLine: true);
-            DrawInteractiveRow(g, "BTN_EAST", rightX + halfBox + innerBoxHalfWidth, topY + (rowGap * 4), boxWidth - halfBox - innerBoxHalfWidth, isPs ? "○" : "B", GetBind(activeBinds, "BTN_EAST"), new Point(faceTargetPoint.X + 9, faceTargetPoint.Y), new Rectangle(faceTargetPoint.X + 4, faceTargetPoint.Y - 5, 10, 10), isLeft: false, drawLeaderLine: false);
+            DrawInteractiveRow(g, "BTN_EAST", rightX + halfBox + boxGap, topY + (rowGap * 4), boxWidth - halfBox - boxGap, isPs ? "○" : "B", GetBind(activeBinds, "BTN_EAST"), new Point(faceTargetPoint.X + 9, faceTargetPoint.Y), new Rectangle(faceTargetPoint.X + 4, faceTargetPoint.Y - 5, 10, 10), isLeft: false, drawLeaderLine: false);
         }
 
         private void DrawTopToggles(Graphics g)
