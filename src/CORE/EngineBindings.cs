@@ -186,14 +186,14 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
             /// Stick binds carry their direction in Negate. Each Neg variant differs from its Pos
             /// variant only by Negate 1.
             /// </summary>
-            public static readonly PadBind LeftStickX_Pos = new PadBind(Axis: 0, Button: 60, Negate: 0, Type: DeviceType.Controller);
-            public static readonly PadBind LeftStickX_Neg = new PadBind(Axis: 0, Button: 60, Negate: 1, Type: DeviceType.Controller);
-            public static readonly PadBind LeftStickY_Pos = new PadBind(Axis: 1, Button: 60, Negate: 0, Type: DeviceType.Controller);
-            public static readonly PadBind LeftStickY_Neg = new PadBind(Axis: 1, Button: 60, Negate: 1, Type: DeviceType.Controller);
-            public static readonly PadBind RightStickX_Pos = new PadBind(Axis: 9, Button: 60, Negate: 0, Type: DeviceType.Controller);
-            public static readonly PadBind RightStickX_Neg = new PadBind(Axis: 9, Button: 60, Negate: 1, Type: DeviceType.Controller);
-            public static readonly PadBind RightStickY_Pos = new PadBind(Axis: 10, Button: 60, Negate: 0, Type: DeviceType.Controller);
-            public static readonly PadBind RightStickY_Neg = new PadBind(Axis: 10, Button: 60, Negate: 1, Type: DeviceType.Controller);
+            public static readonly PadBind LeftStickX_Pos = new PadBind(Axis: 0, Button: AnalogOrUnboundButtonId, Negate: 0, Type: DeviceType.Controller);
+            public static readonly PadBind LeftStickX_Neg = new PadBind(Axis: 0, Button: AnalogOrUnboundButtonId, Negate: 1, Type: DeviceType.Controller);
+            public static readonly PadBind LeftStickY_Pos = new PadBind(Axis: 1, Button: AnalogOrUnboundButtonId, Negate: 0, Type: DeviceType.Controller);
+            public static readonly PadBind LeftStickY_Neg = new PadBind(Axis: 1, Button: AnalogOrUnboundButtonId, Negate: 1, Type: DeviceType.Controller);
+            public static readonly PadBind RightStickX_Pos = new PadBind(Axis: 9, Button: AnalogOrUnboundButtonId, Negate: 0, Type: DeviceType.Controller);
+            public static readonly PadBind RightStickX_Neg = new PadBind(Axis: 9, Button: AnalogOrUnboundButtonId, Negate: 1, Type: DeviceType.Controller);
+            public static readonly PadBind RightStickY_Pos = new PadBind(Axis: 10, Button: AnalogOrUnboundButtonId, Negate: 0, Type: DeviceType.Controller);
+            public static readonly PadBind RightStickY_Neg = new PadBind(Axis: 10, Button: AnalogOrUnboundButtonId, Negate: 1, Type: DeviceType.Controller);
 
             public static readonly PadBind DPadUp = new PadBind(Axis: PadButtonAxis, Button: 0, Negate: 0, Type: DeviceType.Controller);
             public static readonly PadBind DPadDown = new PadBind(Axis: PadButtonAxis, Button: 1, Negate: 0, Type: DeviceType.Controller);

@@ -282,8 +282,8 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
                 // binds.
                 int negate = invertPitch ? 1 : 0; 
                 // Built locally, unlike the other axes, so the negate can follow invertPitch.
-                var LS_Y_Pos = new PadBind(1, 60, negate, EngineBindings.DeviceType.Controller);
-                var RS_Y_Pos = new PadBind(10, 60, negate, EngineBindings.DeviceType.Controller);
+                var leftStickY = new PadBind(1, PadInput.AnalogOrUnboundButtonId, negate, EngineBindings.DeviceType.Controller);
+                var rightStickY = new PadBind(10, PadInput.AnalogOrUnboundButtonId, negate, EngineBindings.DeviceType.Controller);
                 PadBind yawBind, pitchBind, rollBind, throttleBind;
 
                 // Default puts yaw on LS X, pitch on RS Y, roll on RS X and throttle on LS Y.
@@ -293,19 +293,19 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
                 {
                     case StickLayoutType.Legacy:
                         yawBind = PadInput.RightStickX_Pos;
-                        pitchBind = RS_Y_Pos;
+                        pitchBind = rightStickY;
                         rollBind = PadInput.LeftStickX_Pos;
                         throttleBind = PadInput.LeftStickY_Pos;
                         break;
                     case StickLayoutType.Southpaw:
                         yawBind = PadInput.RightStickX_Pos;
-                        pitchBind = LS_Y_Pos;
+                        pitchBind = leftStickY;
                         rollBind = PadInput.LeftStickX_Pos;
                         throttleBind = PadInput.RightStickY_Pos;
                         break;
                     case StickLayoutType.LegacySouthpaw:
                         yawBind = PadInput.LeftStickX_Pos;
-                        pitchBind = LS_Y_Pos;
+                        pitchBind = leftStickY;
                         rollBind = PadInput.RightStickX_Pos;
                         throttleBind = PadInput.RightStickY_Pos;
                         break;
@@ -313,7 +313,7 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
                     // falls back to the Default layout.
                     default:
                         yawBind = PadInput.LeftStickX_Pos;
-                        pitchBind = RS_Y_Pos;
+                        pitchBind = rightStickY;
                         rollBind = PadInput.RightStickX_Pos;
                         throttleBind = PadInput.LeftStickY_Pos;
                         break;
@@ -391,8 +391,7 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
                 {
                     if (int.TryParse(axisStr, out int axis) && int.TryParse(btnStr, out int btn))
                     {
-                        // 56 is Unbound, 60 is Controller
-                        return axis != 56 && btn == 60;
+                        return axis != PadInput.PadButtonAxis && btn == PadInput.AnalogOrUnboundButtonId;
                     }
                 }
                 return false;
@@ -651,8 +650,8 @@ namespace FlightDeck_BF6_Flight_Configurator.CORE
             /// instance, so callers clone before editing. An exception in a builder surfaces as a
             /// TypeInitializationException.
             /// </summary>
-            public static readonly System.Collections.Generic.IReadOnlyDictionary<FlightPresetType, FlightScheme> Schemes =
-                new System.Collections.Generic.Dictionary<FlightPresetType, FlightScheme>
+            public static readonly IReadOnlyDictionary<FlightPresetType, FlightScheme> Schemes =
+                new Dictionary<FlightPresetType, FlightScheme>
                 {
                     [FlightPresetType.Bf4Veteran] = BuildBf4Veteran(),
                     [FlightPresetType.Bf3Classic] = BuildBf3Classic(),
