@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Text;
-using FlightDeck_BF6_Flight_Configurator.GUI;
 
 namespace FlightDeck_BF6_Flight_Configurator.CORE;
 
@@ -156,9 +155,9 @@ public static class ProfEngine
         if (firstLine.StartsWith("FBCHUNKS", StringComparison.Ordinal))
             return new PatchSummary(false, "'" + Path.GetFileName(profilePath) + "' is the binary FBCHUNKS file. Select 'PROFSAVEbf6mp_profile' in the same folder instead.", 0, 0, string.Empty);
 
-        var shareFile = new FileInfo(profilePath);
+        var profileFile = new FileInfo(profilePath);
         // The read-only flag must be cleared before the file can be rewritten below.
-        if (shareFile.IsReadOnly) shareFile.IsReadOnly = false;
+        if (profileFile.IsReadOnly) profileFile.IsReadOnly = false;
 
         // Backup names resolve to the second, so two applies within one second overwrite the same
         // backup. The ".bak_" marker is what GetBackupFiles matches and IsValidProfileFile
@@ -192,11 +191,11 @@ public static class ProfEngine
         // a non-empty key are left untouched.
         for (var i = 0; i < filteredLines.Count; i++)
         {
-            var trimmed = filteredLines[i];
-            var spaceIdx = trimmed.IndexOf(' ');
+            var line = filteredLines[i];
+            var spaceIdx = line.IndexOf(' ');
             if (spaceIdx <= 0) continue;
 
-            var key = trimmed.Substring(0, spaceIdx);
+            var key = line.Substring(0, spaceIdx);
             if (!key.StartsWith("GstInput.", StringComparison.Ordinal)) continue;
 
             // Recorded before the scheme lookup, so it marks the last GstInput line in the file,
@@ -205,7 +204,7 @@ public static class ProfEngine
             if (!scheme.RawVariables.TryGetValue(key, out var newVal)) continue;
 
             handledInputKeys.Add(key);
-            if (!string.Equals(trimmed.Substring(spaceIdx + 1), newVal, StringComparison.Ordinal))
+            if (!string.Equals(line.Substring(spaceIdx + 1), newVal, StringComparison.Ordinal))
             {
                 filteredLines[i] = $"{key} {newVal}";
                 replacements++;
@@ -246,8 +245,8 @@ public static class ProfEngine
 
         // Other GstKeyBinding lines may remain after filtering. Their version line was removed
         // with the rest, so it is re-added even when the scheme brings no bindings.
-        var anyActiveBindEngines = filteredLines.Any(l => l.StartsWith("GstKeyBinding.", StringComparison.Ordinal));
-        if (bindingLines.Count > 0 || anyActiveBindEngines)
+        var anyOtherBindingLines = filteredLines.Any(l => l.StartsWith("GstKeyBinding.", StringComparison.Ordinal));
+        if (bindingLines.Count > 0 || anyOtherBindingLines)
         {
             bindingLines.Add("GstKeyBinding.version 2000007");
             // The search runs after the input inserts, so the binding block always lands before
@@ -265,7 +264,7 @@ public static class ProfEngine
         }
 
         // Without lockReadOnly the file stays writable, even if it was read-only before.
-        if (lockReadOnly) shareFile.IsReadOnly = true;
+        if (lockReadOnly) profileFile.IsReadOnly = true;
         // replacements counts changed existing values. newlyInserted counts added input lines plus
         // binding lines, including the version line.
         return new PatchSummary(true, $"Applied '{scheme.Title}' to {Path.GetFileName(profilePath)}.", replacements, newlyInserted, backup);
@@ -338,9 +337,9 @@ public static class ProfEngine
                     // unchanged, except the legacy "heli." bindings.
                     if (key.Equals("Title", StringComparison.OrdinalIgnoreCase)) scheme.Title = val;
                     else if (key.Equals("Subtitle", StringComparison.OrdinalIgnoreCase)) scheme.Subtitle = val;
-                    else if (key.Equals("HasCustomHeliBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var l1)) scheme.HasCustomHeliBinds = l1;
-                    else if (key.Equals("HasCustomJetBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var l2)) scheme.HasCustomJetBinds = l2;
-                    else if (key.Equals("HasCustomButtonBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var l3)) scheme.HasCustomButtonBinds = l3;
+                    else if (key.Equals("HasCustomHeliBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var heliBinds)) scheme.HasCustomHeliBinds = heliBinds;
+                    else if (key.Equals("HasCustomJetBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var jetBinds)) scheme.HasCustomJetBinds = jetBinds;
+                    else if (key.Equals("HasCustomButtonBinds", StringComparison.OrdinalIgnoreCase) && bool.TryParse(val, out var buttonBinds)) scheme.HasCustomButtonBinds = buttonBinds;
                     else if (!key.StartsWith("GstKeyBinding.heli.", StringComparison.Ordinal)) scheme.RawVariables[key] = val;
                 }
             }
@@ -375,10 +374,10 @@ public static class ProfEngine
         if (scheme.RawVariables.TryGetValue("GstInput.Scheme5Sticks", out var sticksVal) && int.TryParse(sticksVal.Trim(), out var sInt))
             importedStick = Math.Clamp(sInt, 0, 3);
 
-        var flipVal = !scheme.RawVariables.TryGetValue("GstInput.Scheme5FlipY", out var yVal) || yVal.Trim() == "1";
+        var invertPitch = !scheme.RawVariables.TryGetValue("GstInput.Scheme5FlipY", out var yVal) || yVal.Trim() == "1";
         // A missing Buttons key, or any value other than "0", counts as true.
-        var b5 = !scheme.RawVariables.TryGetValue("GstInput.Scheme5Buttons", out var bV5) || bV5.Trim() != "0";
-        FlightPresets.FlightSchemeRegistry.ApplyStickAxes(scheme, (FlightPresets.StickLayoutType)importedStick, b5, flipVal);
+        var triggersAreThrottle = !scheme.RawVariables.TryGetValue("GstInput.Scheme5Buttons", out var bV5) || bV5.Trim() != "0";
+        FlightPresets.FlightSchemeRegistry.ApplyStickAxes(scheme, (FlightPresets.StickLayoutType)importedStick, triggersAreThrottle, invertPitch);
 
         return scheme;
     }
@@ -431,8 +430,8 @@ public static class ProfEngine
 
         // The current profile is overwritten without a new backup, and the read-only flag is left
         // cleared.
-        var shareFile = new FileInfo(profilePath);
-        if (shareFile.Exists && shareFile.IsReadOnly) shareFile.IsReadOnly = false;
+        var profileFile = new FileInfo(profilePath);
+        if (profileFile.Exists && profileFile.IsReadOnly) profileFile.IsReadOnly = false;
 
         File.Copy(backupFilePath, profilePath, true);
         return new PatchSummary(true, "Restored backup '" + Path.GetFileName(backupFilePath) + "'.", 0, 0, backupFilePath);
