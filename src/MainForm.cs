@@ -90,7 +90,7 @@ namespace FlightDeck_BF6_Flight_Configurator
             _cmbProfilePath.BringToFront();
 
             _cmsBackups.Renderer = new ToolStripProfessionalRenderer(new ColorTable());
-            _cmsBackups.ForeColor = Color.FromArgb(240, 244, 248);
+            _cmsBackups.ForeColor = FDPalette.TextPrimary;
             _cmsBackups.Font = new Font("Segoe UI", 9.25F, FontStyle.Regular);
 
             // Suppress preview work while the combos and check boxes are filled in code. Setting
@@ -238,7 +238,7 @@ namespace FlightDeck_BF6_Flight_Configurator
         private void PadVisualizer_StickLayoutSelected(object? sender, StickLayoutType stickLayout)
         {
             _cmbSticks.SelectedItem = stickLayout;
-            ConsoleLog("[STICKS] Switched Analog Stick Layout to " + stickLayout.ToString() + ".");
+            ConsoleLog("[STICKS] Switched Analog Stick Layout to " + stickLayout + ".");
         }
 
         private void PadVisualizer_RemapRequested(object? sender, ControllerRemapEventArgs e)
@@ -301,8 +301,7 @@ namespace FlightDeck_BF6_Flight_Configurator
                     PadBind? curBind = GetCurrentPadBindForAction(scheme.RawVariables, domain, action);
                     if (curBind.HasValue)
                     {
-                        PadBind b = curBind.Value;
-                        scheme.BindAction(otherDomain, action, b);
+                        scheme.BindAction(otherDomain, action, curBind.Value);
                     }
                 }
 
@@ -570,12 +569,10 @@ namespace FlightDeck_BF6_Flight_Configurator
 
         private void ChkOverrideTuning_CheckedChanged(object? sender, EventArgs e)
         {
-            {
-                bool enabled = _chkOverrideTuning.Checked;
-                _sldHeliSens.Enabled = enabled; _numHeliSens.Enabled = enabled;
-                _sldJetSens.Enabled = enabled; _numJetSens.Enabled = enabled;
-                _sldDeadzone.Enabled = enabled; _numDeadzone.Enabled = enabled;
-            }
+            bool enabled = _chkOverrideTuning.Checked;
+            _sldHeliSens.Enabled = enabled; _numHeliSens.Enabled = enabled;
+            _sldJetSens.Enabled = enabled; _numJetSens.Enabled = enabled;
+            _sldDeadzone.Enabled = enabled; _numDeadzone.Enabled = enabled;
             RefreshBindingPreview();
         }
 
@@ -652,13 +649,13 @@ namespace FlightDeck_BF6_Flight_Configurator
             if (show)
             {
                 _btnToggleVisual.Text = "Hide Visual Map (Table)";
-                _btnToggleVisual.AccentColor = Color.FromArgb(255, 102, 36);
+                _btnToggleVisual.AccentColor = FDPalette.AccentOrange;
                 _padVisualizer.BringToFront();
             }
             else
             {
                 _btnToggleVisual.Text = "Show Visual Controller";
-                _btnToggleVisual.AccentColor = Color.FromArgb(0, 180, 240);
+                _btnToggleVisual.AccentColor = FDPalette.AccentCyan;
                 _lvBindings.BringToFront();
             }
         }
@@ -1042,21 +1039,21 @@ namespace FlightDeck_BF6_Flight_Configurator
                 StartPosition = FormStartPosition.CenterParent,
                 MaximizeBox = false,
                 MinimizeBox = false,
-                BackColor = Color.FromArgb(20, 24, 31),
-                ForeColor = Color.FromArgb(240, 244, 248),
+                BackColor = FDPalette.SurfaceDark,
+                ForeColor = FDPalette.TextPrimary,
                 Font = new Font("Segoe UI", 9.5F, FontStyle.Regular)
             };
 
-            var lblName = new Label { Text = "Preset Name (shown in dropdown):", Location = new Point(16, 16), AutoSize = true, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = Color.FromArgb(0, 180, 240) };
-            var txtName = new TextBox { Text = presetTitle, Location = new Point(16, 38), Size = new Size(410, 26), BackColor = Color.FromArgb(14, 17, 22), ForeColor = Color.FromArgb(240, 244, 248), BorderStyle = BorderStyle.FixedSingle };
+            var lblName = new Label { Text = "Preset Name (shown in dropdown):", Location = new Point(16, 16), AutoSize = true, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = FDPalette.AccentCyan };
+            var txtName = new TextBox { Text = presetTitle, Location = new Point(16, 38), Size = new Size(410, 26), BackColor = FDPalette.BgDeep, ForeColor = FDPalette.TextPrimary, BorderStyle = BorderStyle.FixedSingle };
 
-            var lblNotes = new Label { Text = "Preset Description / Notes:", Location = new Point(16, 76), AutoSize = true, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = Color.FromArgb(148, 160, 176) };
-            var txtNotes = new TextBox { Text = presetSubtitle, Location = new Point(16, 98), Size = new Size(410, 26), BackColor = Color.FromArgb(14, 17, 22), ForeColor = Color.FromArgb(240, 244, 248), BorderStyle = BorderStyle.FixedSingle };
+            var lblNotes = new Label { Text = "Preset Description / Notes:", Location = new Point(16, 76), AutoSize = true, Font = new Font("Segoe UI", 9F, FontStyle.Bold), ForeColor = FDPalette.TextSecondary };
+            var txtNotes = new TextBox { Text = presetSubtitle, Location = new Point(16, 98), Size = new Size(410, 26), BackColor = FDPalette.BgDeep, ForeColor = FDPalette.TextPrimary, BorderStyle = BorderStyle.FixedSingle };
 
             var btnSave = new Button { Text = "Continue to Save...", DialogResult = DialogResult.OK, Location = new Point(206, 142), Size = new Size(130, 32), FlatStyle = FlatStyle.Flat, BackColor = Color.FromArgb(0, 145, 205), ForeColor = Color.White, Font = new Font("Segoe UI", 9F, FontStyle.Bold) };
             btnSave.FlatAppearance.BorderSize = 0;
 
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(344, 142), Size = new Size(82, 32), FlatStyle = FlatStyle.Flat, BackColor = Color.FromArgb(34, 41, 52), ForeColor = Color.FromArgb(240, 244, 248) };
+            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(344, 142), Size = new Size(82, 32), FlatStyle = FlatStyle.Flat, BackColor = Color.FromArgb(34, 41, 52), ForeColor = FDPalette.TextPrimary };
             btnCancel.FlatAppearance.BorderSize = 0;
 
             dialog.Controls.AddRange(new Control[] { lblName, txtName, lblNotes, txtNotes, btnSave, btnCancel });
@@ -1140,7 +1137,7 @@ namespace FlightDeck_BF6_Flight_Configurator
                     // path.
                     string backupPath = backups[i];
                     string displayName = FormatBackupDisplayName(Path.GetFileName(backupPath), i == 0, i == backups.Count - 1);
-                    var item = new ToolStripMenuItem(displayName) { ForeColor = Color.FromArgb(240, 244, 248) };
+                    var item = new ToolStripMenuItem(displayName) { ForeColor = FDPalette.TextPrimary };
                     item.Click += (_, _) => RestoreSpecificBackup(profilePath, backupPath);
                     _cmsBackups.Items.Add(item);
                 }
@@ -1148,7 +1145,7 @@ namespace FlightDeck_BF6_Flight_Configurator
 
             _cmsBackups.Items.Add(new ToolStripSeparator());
 
-            var browseItem = new ToolStripMenuItem("Browse for backup file...") { ForeColor = Color.FromArgb(0, 180, 240) };
+            var browseItem = new ToolStripMenuItem("Browse for backup file...") { ForeColor = FDPalette.AccentCyan };
             browseItem.Click += (_, _) => BrowseAndRestoreBackup(profilePath);
             _cmsBackups.Items.Add(browseItem);
 
