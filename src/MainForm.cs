@@ -114,7 +114,7 @@ namespace FlightDeck_BF6_Flight_Configurator
             }
             // Preset values go into the controls first. LoadDetectedProfiles then reads the live
             // profile file, so tuning stored in that file wins over the preset's defaults.
-            SyncUIFromProfile();
+            SyncUIFromPreset();
             LoadDetectedProfiles();
             _suppressPreviewUpdate = false;
 
@@ -271,7 +271,7 @@ namespace FlightDeck_BF6_Flight_Configurator
                 if (defaultScheme != null)
                 {
                     // This replaces every raw variable, tuning values included, and not only the
-                    // bindings. SyncUIFromProfile below pulls those values back into the controls.
+                    // bindings. SyncUIFromPreset below pulls those values back into the controls.
                     scheme.RawVariables.Clear();
                     foreach (var kvp in defaultScheme.RawVariables)
                     {
@@ -280,7 +280,7 @@ namespace FlightDeck_BF6_Flight_Configurator
                     scheme.HasCustomHeliBinds = defaultScheme.HasCustomHeliBinds;
                     scheme.HasCustomJetBinds = defaultScheme.HasCustomJetBinds;
 
-                    SyncUIFromProfile();
+                    SyncUIFromPreset();
                     RefreshBindingPreview();
                     ConsoleLog("[RESET] Restored '" + scheme.Title + "' button bindings to preset default.");
                 }
@@ -558,7 +558,7 @@ namespace FlightDeck_BF6_Flight_Configurator
         private void CmbScheme_SelectedIndexChanged(object? sender, EventArgs e)
         {
             if (_suppressPreviewUpdate) return;
-            SyncUIFromProfile();
+            SyncUIFromPreset();
             RefreshBindingPreview();
             SaveAppPreferences();
         }
@@ -628,7 +628,7 @@ namespace FlightDeck_BF6_Flight_Configurator
 
         private void BtnSelectBackup_Click(object? sender, EventArgs e) => ShowBackupSelectorMenu();
 
-        private void BtnProfile_Click(object? sender, EventArgs e) => OpenProfileFolder();
+        private void BtnOpenFolder_Click(object? sender, EventArgs e) => OpenProfileFolder();
 
         private void LnkWebsite_LinkClicked(object? sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -736,7 +736,7 @@ namespace FlightDeck_BF6_Flight_Configurator
         /// Copies tuning from the selected preset's raw variables into the controls. Keys that are
         /// missing leave their controls unchanged.
         /// </summary>
-        private void SyncUIFromProfile()
+        private void SyncUIFromPreset()
         {
             if (_cmbScheme.SelectedItem is not FlightScheme scheme) return;
 
@@ -924,7 +924,7 @@ namespace FlightDeck_BF6_Flight_Configurator
             ReloadPresetDropdown(lastImportedTitle);
             _suppressPreviewUpdate = false;
 
-            SyncUIFromProfile();
+            SyncUIFromPreset();
             RefreshBindingPreview();
             SaveAppPreferences();
         }
@@ -974,7 +974,7 @@ namespace FlightDeck_BF6_Flight_Configurator
                 _suppressPreviewUpdate = true;
                 ReloadPresetDropdown(baseScheme.Title);
                 _suppressPreviewUpdate = false;
-                SyncUIFromProfile();
+                SyncUIFromPreset();
                 RefreshBindingPreview();
                 SaveAppPreferences();
 
@@ -1021,7 +1021,7 @@ namespace FlightDeck_BF6_Flight_Configurator
             _suppressPreviewUpdate = true;
             ReloadPresetDropdown(null);
             _suppressPreviewUpdate = false;
-            SyncUIFromProfile();
+            SyncUIFromPreset();
             RefreshBindingPreview();
             SaveAppPreferences();
         }
@@ -1859,7 +1859,7 @@ namespace FlightDeck_BF6_Flight_Configurator
             _btnOpenFolder.Size = new Size(150, 32);
             _btnOpenFolder.TabIndex = 2;
             _btnOpenFolder.Text = "View Files ↗";
-            _btnOpenFolder.Click += BtnProfile_Click;
+            _btnOpenFolder.Click += BtnOpenFolder_Click;
 
             _chkReadOnly.BackColor = Color.FromArgb(20, 24, 31);
             _chkReadOnly.Checked = false;
