@@ -59,10 +59,10 @@ namespace FlightDeck_BF6_Flight_Configurator.GUI
                 // The 4 px accent bar ends at x 16. The title starts at x 22.
                 G.FillRectangle(ac, new Rectangle(12, 11, 4, 16));
                 G.DrawString(Text, Font, tc, new PointF(22, 9));
-                SizeF ct = G.MeasureString(Text, Font);
+                SizeF titleSize = G.MeasureString(Text, Font);
                 // The subheader starts 6 px after the title ends. A title 100 px wide, starting at
                 // x 22, puts the subheader at x 128.
-                G.DrawString(_subHeader, sub, sec, new PointF(28 + ct.Width, 12));
+                G.DrawString(_subHeader, sub, sec, new PointF(28 + titleSize.Width, 12));
             }
 
             // Borders are drawn last so the header gradient cannot cover them.
